@@ -1,0 +1,9 @@
+using UnityEngine;
+
+[System.Serializable]
+public class CrossPromotionGameData
+{
+	public Sprite Sprite;
+	public string AndroidURL;
+	public string IOSURL;
+}

@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class AdText
+{
+    public string keyword;
+    public string destUrl;
+}
