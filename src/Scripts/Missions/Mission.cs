@@ -35,7 +35,7 @@ public class Mission : MonoBehaviour
     private ScrollRect _missionScrollRect;
     private float _animationDuration = 0.4f;
     private int _index;
-    private UIRectTransformScaleAnimator _uiRectTransformScaleAnimator;
+    private TransformScaleAnimator _uiRectTransformScaleAnimator;
     private Sequence _incompleteTextAnimationSequence;
 
     [TitleAttribute("Scroll Rect Boundaries")]
@@ -54,7 +54,7 @@ public class Mission : MonoBehaviour
     {
         _uiController = FindObjectOfType<UIController>();
         _uiViewCoin = FindObjectOfType<UIViewCoin>();
-        _uiRectTransformScaleAnimator = _tapToClaimTextGameObject.GetComponent<UIRectTransformScaleAnimator>();
+        _uiRectTransformScaleAnimator = _tapToClaimTextGameObject.GetComponent<TransformScaleAnimator>();
         _tapToClaimTextGameObject.SetActive(false);
 
         _coinRewardParentRectTransform = FindObjectOfType<UIMission>().GetComponent<RectTransform>();

@@ -255,6 +255,7 @@ public class PlayerController : MonoBehaviour
                         }
 
                         SaveGameController.Instance.SaveGameData.Score += (int)_customerList[i].CustomerHappiness * 10;
+                        MissionController.Instance.IncrementMissionCounter();
                         _uiViewScore.UpdateScoreText(2f);
 
                         _playerSpriteColourAnimator.SetAnimationColour(ColorExtension.Green);

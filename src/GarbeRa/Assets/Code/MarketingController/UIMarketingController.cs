@@ -57,7 +57,7 @@ public class UIMarketingController : SerializedMonoBehaviour
 
 	private Image _crossPromotionIconImage;
 
-	private UIRectTransformPunchScaleAnimator _uiCrossPromotionRectTransformPunchScaleAnimator;
+	private TransformPunchScaleAnimator _uiCrossPromotionRectTransformPunchScaleAnimator;
 
 	#endregion
 
@@ -80,8 +80,8 @@ public class UIMarketingController : SerializedMonoBehaviour
 
 	private RectTransform _removeAdsRectTransform;
 
-	private UIRectTransformPunchScaleAnimator _uiRemoveAdsRectTransformPunchScaleAnimator;
-	private UIRectTransformScaleAnimator _uiRemoveAdsRectTransformScaleAnimator;
+	private TransformPunchScaleAnimator _uiRemoveAdsRectTransformPunchScaleAnimator;
+	private TransformScaleAnimator _uiRemoveAdsRectTransformScaleAnimator;
 
 	#endregion
 
@@ -110,15 +110,15 @@ public class UIMarketingController : SerializedMonoBehaviour
 		_crossPromotionRectTransform = _crossPromotionGameObject.GetComponent<RectTransform>();
 		_crossPromotionIconImage = _crossPromotionRectTransform.Find("Icon Image").GetComponent<Image>();
 
-		_uiCrossPromotionRectTransformPunchScaleAnimator = _crossPromotionGameObject.GetComponent<UIRectTransformPunchScaleAnimator>();
+		_uiCrossPromotionRectTransformPunchScaleAnimator = _crossPromotionGameObject.GetComponent<TransformPunchScaleAnimator>();
 
 		SetupCrossPromotionGameNameAvailableList();
 
 		_removeAdsGameObject.SetActive(true);
 		_removeAdsRectTransform = _removeAdsGameObject.GetComponent<RectTransform>();
 
-		_uiRemoveAdsRectTransformPunchScaleAnimator = _removeAdsGameObject.GetComponent<UIRectTransformPunchScaleAnimator>();
-		_uiRemoveAdsRectTransformScaleAnimator = _removeAdsGameObject.GetComponentInChildren<UIRectTransformScaleAnimator>();
+		_uiRemoveAdsRectTransformPunchScaleAnimator = _removeAdsGameObject.GetComponent<TransformPunchScaleAnimator>();
+		_uiRemoveAdsRectTransformScaleAnimator = _removeAdsGameObject.GetComponentInChildren<TransformScaleAnimator>();
 	}
 
 	#endregion
