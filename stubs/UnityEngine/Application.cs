@@ -73,6 +73,7 @@ namespace UnityEngine
             platform = RuntimePlatform.WindowsEditor;
             internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             QuitRequested = false;
+            _persistentDataPath = null;
             Screen.width = 1080;
             Screen.height = 1920;
         }
