@@ -512,6 +512,9 @@ public class UIController : MonoBehaviour
             case UIType.Shop:
                 _uiInfo.Display(true);
                 break;
+            case UIType.IAPShop:
+                _uiInfo.Display(true);
+                break;
             case UIType.GameOver:
                 _uiInfo.Display(true);
                 break;
