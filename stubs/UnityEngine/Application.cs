@@ -7,14 +7,9 @@ namespace UnityEngine
 {
     public enum RuntimePlatform
     {
-        OSXEditor = 0,
-        OSXPlayer = 1,
-        WindowsPlayer = 2,
         WindowsEditor = 7,
         IPhonePlayer = 8,
         Android = 11,
-        LinuxPlayer = 13,
-        LinuxEditor = 16,
         WSAPlayerX86 = 18,
         WSAPlayerX64 = 19,
         WSAPlayerARM = 20,
@@ -23,8 +18,7 @@ namespace UnityEngine
     public enum NetworkReachability
     {
         NotReachable,
-        ReachableViaCarrierDataNetwork,
-        ReachableViaLocalAreaNetwork,
+        ReachableViaLocalAreaNetwork = 2,
     }
 
     public static class Application
@@ -32,13 +26,11 @@ namespace UnityEngine
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.WindowsEditor;
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static int targetFrameRate { get; set; } = -1;
-        public static string companyName { get; set; } = "DefaultCompany";
-        public static string productName { get; set; } = "CabGame";
         public static bool QuitRequested { get; private set; }
 
         private static string _persistentDataPath;
 
-        // Unity's place for a Linux player: $XDG_CONFIG_HOME/unity3d/<company>/<product>, else under ~/.config.
+        // Unity's place for a Linux player: $XDG_CONFIG_HOME/unity3d/<company>/<product>, else ~/.config/unity3d/...
         public static string persistentDataPath
         {
             get
@@ -52,7 +44,7 @@ namespace UnityEngine
                 {
                     config = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".config");
                 }
-                return Path.Combine(config, "unity3d", companyName, productName);
+                return Path.Combine(config, "unity3d", "DefaultCompany", "CabGame");
             }
             set => _persistentDataPath = value;
         }

@@ -21,8 +21,6 @@ namespace UnityEngine
             }
         }
 
-        public int pixelWidth => Screen.width;
-        public int pixelHeight => Screen.height;
         public int scaledPixelHeight => Screen.height;
         public float aspect => (float)Screen.width / Screen.height;
 

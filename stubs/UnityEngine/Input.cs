@@ -5,31 +5,12 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None = 0,
-        Backspace = 8,
-        Return = 13,
         Escape = 27,
-        Space = 32,
-        UpArrow = 273,
-        DownArrow = 274,
-        RightArrow = 275,
-        LeftArrow = 276,
-    }
-
-    public enum TouchPhase
-    {
-        Began,
-        Moved,
-        Stationary,
-        Ended,
-        Canceled,
     }
 
     public struct Touch
     {
         public Vector2 position { get; set; }
-        public TouchPhase phase { get; set; }
-        public int fingerId { get; set; }
     }
 
     public static class Input
@@ -37,7 +18,6 @@ namespace UnityEngine
         private static readonly HashSet<KeyCode> Pressed = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> Down = new HashSet<KeyCode>();
         private static Touch? _touch;
-        private static bool _touchBegan;
 
         public static bool multiTouchEnabled { get; set; } = true;
 
@@ -49,8 +29,7 @@ namespace UnityEngine
 
         public static void SetTouch(Vector2 screenPoint)
         {
-            _touchBegan = !_touch.HasValue;
-            _touch = new Touch { position = screenPoint, phase = _touchBegan ? TouchPhase.Began : TouchPhase.Moved };
+            _touch = new Touch { position = screenPoint };
         }
 
         public static void ClearTouch()
@@ -72,11 +51,6 @@ namespace UnityEngine
         internal static void EndFrame()
         {
             Down.Clear();
-            if (_touch.HasValue && _touchBegan)
-            {
-                _touchBegan = false;
-                _touch = new Touch { position = _touch.Value.position, phase = TouchPhase.Stationary };
-            }
         }
 
         internal static void Reset()
