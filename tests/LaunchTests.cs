@@ -1,3 +1,4 @@
+using UnityEngine;
 using UnityEngine.Analytics;
 using Xunit;
 
@@ -7,10 +8,11 @@ public class LaunchTests : GameTest
     public void LaunchShowsTheMainMenuWithMarketing()
     {
         string screen = Start();
+        Run("wait 1");
 
         Assert.StartsWith("UI: MainMenu", screen);
         Assert.Contains("GameLaunch", AnalyticsTracker.SentEvents);
-        Assert.Contains("UIMarketingRemoveAdsSaw", AnalyticsTracker.SentEvents);
-        Assert.Contains("UIMarketingCrossPromotionSaw", AnalyticsTracker.SentEvents);
+        Assert.True(GameScene.Named("RemoveAds").GetComponent<RectTransform>().anchoredPosition == Vector2.zero);
+        Assert.Equal(24f, GameScene.Named("CrossPromotion").GetComponent<RectTransform>().anchoredPosition.y, 3);
     }
 }
