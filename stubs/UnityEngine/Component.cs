@@ -11,8 +11,6 @@ namespace UnityEngine
 
         public override string name { get => _gameObject.name; set => _gameObject.name = value; }
 
-        public string tag { get => _gameObject.tag; set => _gameObject.tag = value; }
-
         public bool CompareTag(string tag) => _gameObject.CompareTag(tag);
 
         public T GetComponent<T>() => _gameObject.GetComponent<T>();

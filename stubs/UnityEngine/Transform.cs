@@ -83,7 +83,7 @@ namespace UnityEngine
             _localRotation = _localRotation * Quaternion.Euler(eulers);
         }
 
-        public Transform parent { get => _parent; set => SetParent(value); }
+        public Transform parent => _parent;
 
         public void SetParent(Transform parent) => SetParent(parent, true);
 
