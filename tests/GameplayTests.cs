@@ -74,7 +74,7 @@ public class GameplayTests : GameTest
         Start();
         Play();
 
-        Run("touch 1000 960 0.5");
+        Run("touch 1000 960 0.5", "wait 0.1");
         Vector3 released = Cab.transform.position;
         Run("wait 0.5");
 
@@ -99,6 +99,23 @@ public class GameplayTests : GameTest
         PickUp(customers[1]);
         Assert.Contains("Cab Full", PickUp(customers[2]));
         Assert.Contains(customers[2], Waiting());
+    }
+
+    [Fact]
+    public void ACustomerThatAppearsUnderTheParkedCabIsTakenAboard()
+    {
+        Start();
+        Play();
+        Cab.transform.position = Enumerable.Range(0, 6).Select(i => GameScene.Named("CustomerSpawnPoint" + i).transform.position)
+            .First(point => Waiting().All(c => c.transform.position != point));
+
+        Run("wait 15");
+        Customer[] aboard = UnityEngine.Object.FindObjectsOfType<Customer>().Where(c => (bool)Get(c, "_isInCab")).ToArray();
+
+        Assert.NotEmpty(aboard);
+        Assert.Equal(aboard, (List<Customer>)Get(Cab, "_customerList"));
+        Assert.All(aboard, c => Assert.True(DropOffZone(c.CustomerDestinationBuildingType).activeSelf));
+        Assert.DoesNotContain("Error", Log.ToString());
     }
 
     [Fact]
