@@ -35,7 +35,7 @@ public static class Host
         {
             action = Parse(words);
         }
-        catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException)
+        catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException || e is OverflowException || e is InvalidCastException)
         {
             return "error: " + e.Message + "\n";
         }

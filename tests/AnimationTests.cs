@@ -28,6 +28,12 @@ public class AnimationTests : GameTest
 
         List<int> cycles = Cycles(animator.gameObject, 6);
         Assert.True(cycles.Count >= 3 && cycles[0] >= 28, string.Join(",", cycles));
+        // Deactivated while animating, then shown and started again.
+        animator.gameObject.SetActive(false);
+        Run("wait 2");
+        animator.gameObject.SetActive(true);
+        Run("click " + animator.name + " StartAnimation");
+        Assert.NotEmpty(Cycles(animator.gameObject, 3));
         Run("click " + animator.name + " StopAnimation", "wait 1");
         Assert.Empty(Cycles(animator.gameObject, 4));
 
@@ -102,6 +108,8 @@ public class AnimationTests : GameTest
         PoolData pool = ((Dictionary<PoolController.PoolType, PoolData>)Get(PoolController.Instance, "_poolDictionary"))[PoolController.PoolType.Text];
         pool.CanGrow = false;
         Assert.Null(PoolController.Instance.GetPooledObject(PoolController.PoolType.Text));
+        PoolController.Instance.DisplayText("Hi", 40, Color.red, Find<UIGame>().transform, Vector2.zero, UITextMiscAnimateAndPool.AnimationType.PositionToUp);
+        Assert.Equal(11, FindObjectsOfType<UITextMiscAnimateAndPool>().Length);
 
         PoolController.Instance.ReturnAllPooledObjects(PoolController.PoolType.Text);
         Assert.Equal((11, 0, 4), (texts.childCount, FindObjectsOfType<UITextMiscAnimateAndPool>().Length, customers.childCount));

@@ -297,6 +297,13 @@ public class GameplayTests : GameTest
         Assert.True(Vector3.Dot(heading, enemy.transform.up) < -0.99f);
         Run("wait 2");
         Assert.True(enemy.transform.position == entry);
+
+        foreach (EnemyDriver.DrivingRouteType route in Enum.GetValues<EnemyDriver.DrivingRouteType>())
+        {
+            Run("click EnemyDriver SetupDrivingRoute " + route);
+            (entry, end) = ((Vector3)Get(enemy, "_entryPoint"), (Vector3)Get(enemy, "_endPoint"));
+            Assert.True(Vector3.Dot(enemy.transform.up, (end - entry).normalized) > 0.99f, route.ToString());
+        }
     }
 
     [Fact]
@@ -320,6 +327,14 @@ public class GameplayTests : GameTest
         GameScene.Set(customer, "_customerHappiness", 51f);
         Run("wait 2");
         Assert.Equal(50f, customer.CustomerHappiness);
+
+        HashSet<Building.BuildingType> destinations = new HashSet<Building.BuildingType>();
+        for (int i = 0; i < 60; i++)
+        {
+            customer.SetUpCustomer();
+            destinations.Add(customer.CustomerDestinationBuildingType);
+        }
+        Assert.Equal(Enum.GetValues<Building.BuildingType>().Skip(1), destinations.Order());
     }
 
     [Fact]

@@ -198,7 +198,7 @@ public class Mission : MonoBehaviour
             {
                 var rewardAmount = data.RewardAmount;
 
-                if (rewardAmount > 20)
+                if (rewardAmount > 20 && rewardAmount < 100)
                 {
                     _animationDuration = 0.8f + ((rewardAmount - 20f) / 400f);
                 }
@@ -279,6 +279,10 @@ public class Mission : MonoBehaviour
         for (int i = 0; i < rewardAmount; i++)
         {
             var pooledObject = PoolController.Instance.GetPooledObject(_coinPrefab);
+            if (pooledObject == null)
+            {
+                break;
+            }
             pooledObject.SetActive(true);
             var rectTransform = pooledObject.GetComponent<RectTransform>();
 
@@ -311,6 +315,10 @@ public class Mission : MonoBehaviour
         for (int i = 0; i < rewardAmount; i++)
         {
             var pooledObject = PoolController.Instance.GetPooledObject(_coinPrefab);
+            if (pooledObject == null)
+            {
+                break;
+            }
             pooledObject.SetActive(true);
             var rectTransform = pooledObject.GetComponent<RectTransform>();
 

@@ -92,6 +92,10 @@ public class PoolController : SerializedMonoBehaviour
     public void DisplayText(string textContent, int textSize, Color textColor, Transform parentTransform, Vector2 targetPosition , UITextMiscAnimateAndPool.AnimationType animationType)
     {
         var pooledObject = GetPooledObject(PoolType.Text);
+        if (pooledObject == null)
+        {
+            return;
+        }
 
         var rectTransform = pooledObject.GetComponent<RectTransform>();
         rectTransform.localScale = new Vector3(1f, 1f, 1f);

@@ -139,7 +139,7 @@ public class UIGame : MonoBehaviour
         }
         else
         {
-            _missionCompleteTextRectTransform.DOPunchAnchorPos(new Vector3(0, 0.1f, 0), 0.2f, 0, 0f, false).SetRelative(true);
+            _missionCurrentCounterText.GetComponent<RectTransform>().DOPunchAnchorPos(new Vector3(0, 0.1f, 0), 0.2f, 0, 0f, false).SetRelative(true);
 
             Sequence colorMissionCurrentCounterText = DG.Tweening.DOTween.Sequence();
             colorMissionCurrentCounterText.Append(_missionCurrentCounterText.DOColor(new Color(82f / 255f, 240f / 255f, 89f / 255f), 0.01f));

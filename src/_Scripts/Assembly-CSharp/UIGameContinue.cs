@@ -58,7 +58,7 @@ public class UIGameContinue : MonoBehaviour
             return;
         }
 
-        _timer -= Time.unscaledDeltaTime;
+        _timer = Mathf.Max(_timer - Time.unscaledDeltaTime, 0f);
         if(_timer >= 0)
         {
             if (_countUp)

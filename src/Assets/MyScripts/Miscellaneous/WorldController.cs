@@ -164,6 +164,10 @@ public class WorldController : MonoBehaviour
     public void SpawnCustomer()
     {
         GameObject spawnedCustomer = PoolController.Instance.GetPooledObject(PoolController.PoolType.Customer);
+        if (spawnedCustomer == null)
+        {
+            return;
+        }
 
         spawnedCustomer.SetActive(true);
         spawnedCustomer.transform.SetParent(_customerContainerTransform);

@@ -184,7 +184,7 @@ public class PlayerController : MonoBehaviour
                     }
                     else //If Correct Building Give Text Prompt
                     {
-                        if (_textDisplayTimer > 0) break;
+                        if (_textDisplayTimer > 0) continue;
                         PoolController.Instance.DisplayText(_playerCollisionMessageList[Random.Range(0, _playerCollisionMessageList.Count)], _textSize, Color.red, _uiGame.transform, _playerTransform.position, UITextMiscAnimateAndPool.AnimationType.PositionToUp);
                         _textDisplayTimer = _textDisplayCooldown;
                     }

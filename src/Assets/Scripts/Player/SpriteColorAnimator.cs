@@ -39,6 +39,11 @@ public class SpriteColorAnimator : MonoBehaviour
         }
     }
 
+    private void OnDisable()
+    {
+        _animating = false;
+    }
+
     [DisableInEditorMode]
     [Button("Start Animation")]
     public void StartAnimation()

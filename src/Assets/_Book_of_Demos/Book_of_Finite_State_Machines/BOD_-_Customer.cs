@@ -197,7 +197,7 @@ public class Customer : MonoBehaviour
     // Public Methods
     public void SetUpCustomer()
     {
-        _customerDestinationBuildingType = (Building.BuildingType)Random.Range(0, 4);
+        _customerDestinationBuildingType = (Building.BuildingType)Random.Range(1, 7);
         _customerHappiness = 100f;
         _isInCab = false;
         _dialogText.gameObject.SetActive(false);

@@ -127,7 +127,7 @@ public class EnemyDriver : MonoBehaviour
         _entryPoint = _entryPointsPositionList[(int)route].position;
         _endPoint = _endPointsPositionList[(int)route].position;
         _enemyDriverTransform.position = _entryPoint;
-        _enemyDriverTransform.Rotate(Mathf.Atan2(_endPoint.y, _endPoint.x) * Mathf.Rad2Deg * _enemyDriverTransform.forward);
+        _enemyDriverTransform.rotation = Quaternion.Euler(0, 0, Mathf.Atan2(_endPoint.y - _entryPoint.y, _endPoint.x - _entryPoint.x) * Mathf.Rad2Deg - 90);
         _isLeaving = false;
     }
 }

@@ -54,11 +54,11 @@ public class UIAnimator : MonoBehaviour
         } else if (_displayAnimation == DisplayAnimationType.ScaleSmallToNormalAtCenter) {
             _uiRectTransform.anchoredPosition3D = new Vector2(0, 0);
             _uiRectTransform.localScale = Vector3Extension.zero;
-            _uiRectTransform.DOScale(Vector3Extension.one, _displayDuration).SetEase(_hideEase).SetUpdate(true);
+            _uiRectTransform.DOScale(Vector3Extension.one, _displayDuration).SetEase(_displayEase).SetUpdate(true);
         } else if (_displayAnimation == DisplayAnimationType.ScaleBigToNormalAtCenter) {
             _uiRectTransform.anchoredPosition3D = new Vector2(0, 0);
             _uiRectTransform.localScale = new Vector3(2f, 2f, 1f);
-            _uiRectTransform.DOScale(Vector3Extension.one, _displayDuration).SetEase(_hideEase).SetUpdate(true);
+            _uiRectTransform.DOScale(Vector3Extension.one, _displayDuration).SetEase(_displayEase).SetUpdate(true);
         }
     }
     public void HideAnimation() {

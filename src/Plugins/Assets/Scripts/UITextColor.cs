@@ -39,6 +39,11 @@ public class UITextColorAnimator : MonoBehaviour
         if (_animateOnStart) StartAnimation();
     }
 
+    void OnDisable()
+    {
+        _animating = false;
+    }
+
     [DisableInEditorMode]
     [Button("Start Animation", ButtonSizes.Small)]
     public void StartAnimation() {

@@ -1,7 +1,8 @@
 using System.Collections.Generic;
+using Sirenix.OdinInspector;
 using UnityEngine;
 
-public class MissionAsset : ScriptableObject
+public class MissionAsset : SerializedScriptableObject
 {
     public Dictionary<MissionController.MissionType, MissionData> MissionDictionary;
 }

@@ -58,7 +58,15 @@ public class SaveGameController : MonoBehaviour
 
         string[] lines = File.ReadAllLines(_saveGameFilePath);
 
-        _saveGameData = JsonUtility.FromJson<SaveGameData>(lines[0]);
+        // An empty or unreadable save (an interrupted write) starts afresh; its missing or wrong hash shows it as hacked.
+        try
+        {
+            _saveGameData = JsonUtility.FromJson<SaveGameData>(lines[0]);
+        }
+        catch (System.Exception)
+        {
+            _saveGameData = new SaveGameData();
+        }
         _hacked = lines.Length < 2 || lines[1] != Hash(lines[0]);
     }
 

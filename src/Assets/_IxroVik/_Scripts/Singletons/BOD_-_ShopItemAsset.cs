@@ -1,7 +1,8 @@
 using System.Collections.Generic;
+using Sirenix.OdinInspector;
 using UnityEngine;
 
-public class ShopItemAsset : ScriptableObject
+public class ShopItemAsset : SerializedScriptableObject
 {
     public Dictionary<UIShop.ShopItemType, ShopItemData> ShopItemDictionary;
 }

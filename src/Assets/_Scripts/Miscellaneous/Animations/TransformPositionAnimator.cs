@@ -64,6 +64,11 @@ public class TransformPositionAnimator : MonoBehaviour
         }
     }
 
+    private void OnDisable()
+    {
+        _animating = false;
+    }
+
     [DisableInEditorMode]
     [Button("Start Animation", ButtonSizes.Small)]
     public void StartAnimation()

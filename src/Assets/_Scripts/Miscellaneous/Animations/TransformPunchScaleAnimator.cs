@@ -59,6 +59,11 @@ public class TransformPunchScaleAnimator : MonoBehaviour
         }
     }
 
+    private void OnDisable()
+    {
+        _animating = false;
+    }
+
     [DisableInEditorMode]
     [Button("Start Animation", ButtonSizes.Small)]
     public void StartAnimation()

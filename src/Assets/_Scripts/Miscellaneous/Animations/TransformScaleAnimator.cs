@@ -55,6 +55,11 @@ public class TransformScaleAnimator : MonoBehaviour
         }
     }
 
+    private void OnDisable()
+    {
+        _animating = false;
+    }
+
     [DisableInEditorMode]
     [Button("Start Animation", ButtonSizes.Small)]
     public void StartAnimation()

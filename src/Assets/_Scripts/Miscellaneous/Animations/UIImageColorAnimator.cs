@@ -57,6 +57,11 @@ public class UIImageColorAnimator : MonoBehaviour
         }
     }
 
+    private void OnDisable()
+    {
+        _animating = false;
+    }
+
     [DisableInEditorMode]
     [Button("Start Animation", ButtonSizes.Small)]
     public void StartAnimation()

@@ -60,6 +60,11 @@ public class UIImageSpriteAnimator : MonoBehaviour
 		}
 	}
 
+	private void OnDisable()
+	{
+		_animating = false;
+	}
+
 	#endregion Start / End
 
 	#region Animation

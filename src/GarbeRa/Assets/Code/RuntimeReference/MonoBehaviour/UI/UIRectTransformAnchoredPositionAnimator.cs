@@ -3,7 +3,7 @@ using DG.Tweening;
 using Sirenix.OdinInspector;
 using UnityEngine;
 
-[RequireComponent(typeof(Transform))]
+[RequireComponent(typeof(RectTransform))]
 [DisallowMultipleComponent]
 public class UIRectTransformAnchoredPositionAnimator : MonoBehaviour
 {
@@ -67,6 +67,11 @@ public class UIRectTransformAnchoredPositionAnimator : MonoBehaviour
 		{
 			StartAnimation();
 		}
+	}
+
+	private void OnDisable()
+	{
+		_animating = false;
 	}
 
 	#endregion Start / End
