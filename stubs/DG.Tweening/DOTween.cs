@@ -24,6 +24,22 @@ namespace DG.Tweening
             _tweens.Remove(tween);
         }
 
+        internal static void Kill(object target, bool complete)
+        {
+            foreach (var tween in _tweens.ToArray())
+            {
+                if (tween.Target == target && !tween.Killed && !tween.Done)
+                {
+                    if (complete)
+                    {
+                        tween.Complete();
+                    }
+
+                    tween.Killed = true;
+                }
+            }
+        }
+
         // Tweens made during this frame's callbacks start moving next frame.
         internal static void Update(float deltaTime, float unscaledDeltaTime)
         {

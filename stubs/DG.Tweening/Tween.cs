@@ -16,6 +16,7 @@ namespace DG.Tweening
         internal bool Done;
         internal bool Killed;
         internal float Position;
+        internal object Target;
 
         protected Tween(float duration)
         {
@@ -47,6 +48,18 @@ namespace DG.Tweening
             {
                 Apply(elapsed);
                 return;
+            }
+
+            Complete();
+        }
+
+        // Takes the tween to its end value at once, beginning it first if its delay is still running.
+        internal void Complete()
+        {
+            if (!Started)
+            {
+                Started = true;
+                Begin();
             }
 
             if (!EndApplied)

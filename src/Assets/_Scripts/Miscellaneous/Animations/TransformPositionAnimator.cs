@@ -94,6 +94,7 @@ public class TransformPositionAnimator : MonoBehaviour
         }
 
         StopCoroutine(_animationCoroutine);
+        transform.DOKill(true);
         _animating = false;
     }
 
