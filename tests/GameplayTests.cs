@@ -331,7 +331,7 @@ public class GameplayTests : GameTest
         HashSet<Building.BuildingType> destinations = new HashSet<Building.BuildingType>();
         for (int i = 0; i < 60; i++)
         {
-            customer.SetUpCustomer();
+            customer.SetupCustomer();
             destinations.Add(customer.CustomerDestinationBuildingType);
         }
         Assert.Equal(Enum.GetValues<Building.BuildingType>().Skip(1), destinations.Order());

@@ -128,8 +128,8 @@ public class PlayerController : MonoBehaviour
                         _guidanceArrowTransformList[i].eulerAngles = _guidanceArrowTransformList[i].forward * rotationZ;
 
                         //calculate the screen position of spriteRenderer
-                        Vector2 btnScreenPos = RectTransformUtility.WorldToScreenPoint(_mainCamera, _guidanceArrowSpriteRendererList[i].transform.position);
-                        _customerInfoDisplayRectTransformsList[i].position = btnScreenPos;
+                        Vector2 arrowScreenPosition = RectTransformUtility.WorldToScreenPoint(_mainCamera, _guidanceArrowSpriteRendererList[i].transform.position);
+                        _customerInfoDisplayRectTransformsList[i].position = arrowScreenPosition;
                         _customerInfoDisplayRectTransformsList[i].eulerAngles = Vector3.forward * (rotationZ + 180);
 
                         _customerInfoDisplayRectTransformsList[i].GetChild(0).eulerAngles = Vector3.zero;
@@ -177,12 +177,12 @@ public class PlayerController : MonoBehaviour
             {
                 for (int i = _customerList.Count - 1; i >= 0; i--)
                 {
-                    bool isCorrectBuilding = _customerList[i].CollisionHandler(buildingType);
-                    if (isCorrectBuilding == false)
+                    bool isInCab = _customerList[i].CollisionHandler(buildingType);
+                    if (isInCab == false)
                     {
                         ApplyStrike(_customerList[i]);
                     }
-                    else //If Correct Building Give Text Prompt
+                    else //If Still In Cab Give Text Prompt
                     {
                         if (_textDisplayTimer > 0) continue;
                         PoolController.Instance.DisplayText(_playerCollisionMessageList[Random.Range(0, _playerCollisionMessageList.Count)], _textSize, Color.red, _uiGame.transform, _playerTransform.position, UITextMiscAnimateAndPool.AnimationType.PositionToUp);
@@ -234,8 +234,8 @@ public class PlayerController : MonoBehaviour
             {
                 for (int i = _customerList.Count - 1; i >= 0; i--)
                 {
-                    bool isCorrectBuilding = _customerList[i].DropOffHandler(buildingType);
-                    if (isCorrectBuilding == false)
+                    bool isInCab = _customerList[i].DropOffHandler(buildingType);
+                    if (isInCab == false)
                     {
                         AudioController.Instance.PlaySoundEffect(AudioController.SoundEffectType.CustomerDropOff);
 
@@ -348,8 +348,7 @@ public class PlayerController : MonoBehaviour
     }
     public void ApplyStrike(Customer customer)
     {
-        bool doesContain = _customerList.Contains(customer);
-        if (doesContain == false) return;
+        if (!_customerList.Contains(customer)) return;
 
         GameController.Instance.Vibrate();
 
@@ -415,7 +414,7 @@ public class PlayerController : MonoBehaviour
         int spriteID = SaveGameController.Instance.SaveGameData.CurrentEquippedShopItem;
         _playerSpriteRenderer.sprite = AssetController.Instance.ShopItemAsset.ShopItemDictionary[(UIShop.ShopItemType)spriteID].Sprite;
     }
-    private Sprite SetCustomerInfoDisplayImage(Customer customer)
+    private Sprite GetCustomerInfoDisplaySprite(Customer customer)
     {
         if (customer.CustomerDestinationBuildingType == Building.BuildingType.Barber)
         {
@@ -460,7 +459,7 @@ public class PlayerController : MonoBehaviour
         else
         {
             _playerRigidbody2D.angularVelocity = 0;
-            _playerRigidbody2D.velocity = new Vector2(0, 0);
+            _playerRigidbody2D.velocity = Vector2.zero;
         }
     }
 }

@@ -33,9 +33,9 @@ public class PoolController : SerializedMonoBehaviour
             var currentPool = _poolDictionary.ElementAt(i);
             var poolType = currentPool.Key;
 
-            GameObject temp = new GameObject();
-            temp.name = poolType + " Container";
-            Transform containerTransform = temp.transform;
+            GameObject containerGameObject = new GameObject();
+            containerGameObject.name = poolType + " Container";
+            Transform containerTransform = containerGameObject.transform;
 
             containerTransform.SetParent(this.transform);
             containerTransform.SetAsLastSibling();
@@ -65,9 +65,7 @@ public class PoolController : SerializedMonoBehaviour
 
         if (poolData.ContainerTransform.childCount > 0)
         {
-            var returnedObject = poolData.ContainerTransform.GetChild(0).gameObject;
-
-            return returnedObject;
+            return poolData.ContainerTransform.GetChild(0).gameObject;
         }
         else if (poolData.CanGrow)
         {
@@ -81,12 +79,12 @@ public class PoolController : SerializedMonoBehaviour
         return null;
     }
 
-    public void ReturnPooledObject( PoolType poolType, GameObject tempGameObject)
+    public void ReturnPooledObject( PoolType poolType, GameObject pooledObject)
     {
         var poolData = _poolDictionary[poolType];
 
-        tempGameObject.transform.SetParent(poolData.ContainerTransform);
-        tempGameObject.SetActive(false);
+        pooledObject.transform.SetParent(poolData.ContainerTransform);
+        pooledObject.SetActive(false);
     }
 
     public void DisplayText(string textContent, int textSize, Color textColor, Transform parentTransform, Vector2 targetPosition , UITextMiscAnimateAndPool.AnimationType animationType)
@@ -98,7 +96,7 @@ public class PoolController : SerializedMonoBehaviour
         }
 
         var rectTransform = pooledObject.GetComponent<RectTransform>();
-        rectTransform.localScale = new Vector3(1f, 1f, 1f);
+        rectTransform.localScale = Vector3.one;
         var textMeshProUGUI = pooledObject.GetComponent<TextMeshProUGUI>();
         textMeshProUGUI.text = textContent;
         textMeshProUGUI.fontSize = textSize;
@@ -107,10 +105,10 @@ public class PoolController : SerializedMonoBehaviour
         pooledObject.SetActive(true);
 
         rectTransform.SetParent(parentTransform);
-        var ViewportPosition = Camera.main.WorldToViewportPoint(targetPosition);
+        var viewportPosition = Camera.main.WorldToViewportPoint(targetPosition);
 
-        Vector2 anchoredPosition = new Vector2(ViewportPosition.x * _uiCanvasRectTransform.sizeDelta.x - _uiCanvasRectTransform.sizeDelta.x * 0.5f,
-                                               ViewportPosition.y * _uiCanvasRectTransform.sizeDelta.y - _uiCanvasRectTransform.sizeDelta.y * 0.5f);
+        Vector2 anchoredPosition = new Vector2(viewportPosition.x * _uiCanvasRectTransform.sizeDelta.x - _uiCanvasRectTransform.sizeDelta.x * 0.5f,
+                                               viewportPosition.y * _uiCanvasRectTransform.sizeDelta.y - _uiCanvasRectTransform.sizeDelta.y * 0.5f);
         rectTransform.anchoredPosition = anchoredPosition;
 
         var pooledObjectAnimator = pooledObject.GetComponent<UITextMiscAnimateAndPool>();
@@ -119,19 +117,19 @@ public class PoolController : SerializedMonoBehaviour
 
     public void ReturnAllPooledObjects(PoolType poolType)
     {
-        var poolArray = _poolDictionary[poolType];
+        var poolData = _poolDictionary[poolType];
 
-        for(int i = 0; i < poolArray.PooledGameObjectList.Count; i++)
+        for(int i = 0; i < poolData.PooledGameObjectList.Count; i++)
         {
-            if (poolArray.PooledGameObjectList[i].activeInHierarchy)
+            if (poolData.PooledGameObjectList[i].activeInHierarchy)
             {
                 if (poolType == PoolType.Text)
                 {
-                    var textMiscAnimate = poolArray.PooledGameObjectList[i].GetComponent<UITextMiscAnimateAndPool>();
+                    var textMiscAnimate = poolData.PooledGameObjectList[i].GetComponent<UITextMiscAnimateAndPool>();
                     textMiscAnimate.StopAnimation();
                 }
 
-                ReturnPooledObject(poolType, poolArray.PooledGameObjectList[i]);
+                ReturnPooledObject(poolType, poolData.PooledGameObjectList[i]);
             }
         }
     }

@@ -91,21 +91,21 @@ public class FairnessController : MonoBehaviour
             _recentPerformanceDirection = -1; // Decreasing Alpha Modifier
         }
 
-        float _alpha = SaveGameController.Instance.SaveGameData.AlphaModifier;
+        float alpha = SaveGameController.Instance.SaveGameData.AlphaModifier;
 
-        _alpha += _recentPerformanceDirection * _delta * Mathf.Pow(_base, Mathf.Abs(_consecutiveGamesCounter));
+        alpha += _recentPerformanceDirection * _delta * Mathf.Pow(_base, Mathf.Abs(_consecutiveGamesCounter));
 
-        if (_alpha < 0f)
+        if (alpha < 0f)
         {
-            _alpha = 0f;
+            alpha = 0f;
         }
 
-        else if (_alpha > _maximumFairnessModifier)
+        else if (alpha > _maximumFairnessModifier)
         {
-            _alpha = _maximumFairnessModifier;
+            alpha = _maximumFairnessModifier;
         }
 
-        SaveGameController.Instance.SaveGameData.AlphaModifier = _alpha;
+        SaveGameController.Instance.SaveGameData.AlphaModifier = alpha;
         SaveGameController.Instance.SaveGame();
     }
 
@@ -118,20 +118,20 @@ public class FairnessController : MonoBehaviour
             return 0f;
         }
 
-        float _base = 0f;
-        float _sum = 0f;
+        float calculatedBase = 0f;
+        float sum = 0f;
 
-        while (0.001f * _sum < maximumFairnessModifier)
+        while (_delta * sum < maximumFairnessModifier)
         {
-            _base += 0.1f;
-            _sum = 0f;
+            calculatedBase += 0.1f;
+            sum = 0f;
 
             for (int i = maximumConsecutiveGames; i >= 0; i--)
             {
-                _sum += Mathf.Pow(_base, i);
+                sum += Mathf.Pow(calculatedBase, i);
             }
         }
 
-        return _base;
+        return calculatedBase;
     }
 }

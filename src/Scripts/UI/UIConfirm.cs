@@ -110,7 +110,7 @@ public class UIConfirm : MonoBehaviour
     }
     #endregion
 
-    #region Setup Confirgm
+    #region Setup Confirm
     private void Setup(ConfirmType confirm, string titleText, string contentText) {
         _confirm = confirm;
         _titleText.text = titleText;

@@ -195,7 +195,7 @@ public class Customer : MonoBehaviour
     }
 
     // Public Methods
-    public void SetUpCustomer()
+    public void SetupCustomer()
     {
         _customerDestinationBuildingType = (Building.BuildingType)Random.Range(1, 7);
         _customerHappiness = 100f;
@@ -289,38 +289,38 @@ public class Customer : MonoBehaviour
 
     private void DisplayCustomerDialog()
     {
-        List<string> _combinedList = new List<string>(_customerGenericDialogList);
+        List<string> combinedList = new List<string>(_customerGenericDialogList);
         if (_customerDestinationBuildingType == Building.BuildingType.Barber)
         {
-            _combinedList.AddRange(_customerBarberDialogList);
+            combinedList.AddRange(_customerBarberDialogList);
         }
 
         else if (_customerDestinationBuildingType == Building.BuildingType.Cafe)
         {
-            _combinedList.AddRange(_customerCafeDialogList);
+            combinedList.AddRange(_customerCafeDialogList);
         }
 
         else if (_customerDestinationBuildingType == Building.BuildingType.DrugStore)
         {
-            _combinedList.AddRange(_customerDrugStoreDialogList);
+            combinedList.AddRange(_customerDrugStoreDialogList);
         }
 
         else if (_customerDestinationBuildingType == Building.BuildingType.Gym)
         {
-            _combinedList.AddRange(_customerGymDialogList);
+            combinedList.AddRange(_customerGymDialogList);
         }
 
         else if (_customerDestinationBuildingType == Building.BuildingType.Mall)
         {
-            _combinedList.AddRange(_customerMallDialogList);
+            combinedList.AddRange(_customerMallDialogList);
         }
 
         else if (_customerDestinationBuildingType == Building.BuildingType.RepairShop)
         {
-            _combinedList.AddRange(_customerRepairShopDialogList);
+            combinedList.AddRange(_customerRepairShopDialogList);
         }
 
-        _dialogText.text = _combinedList[Random.Range(0, _combinedList.Count)];
+        _dialogText.text = combinedList[Random.Range(0, combinedList.Count)];
 
         _dialogText.color = Color.white;
         _dialogText.gameObject.SetActive(true);

@@ -115,9 +115,9 @@ public class EnemyDriver : MonoBehaviour
         _endPoint = _endPointsPositionList[(int)_drivingRouteType].position;
         _enemyDriverTransform.position = _entryPoint;
 
-        Vector3 _direction = _endPoint - _entryPoint;
-        float _angle = Mathf.Atan2(_direction.y, _direction.x) * Mathf.Rad2Deg - 90;
-        _enemyDriverTransform.Rotate(_angle * _enemyDriverTransform.forward);
+        Vector3 direction = _endPoint - _entryPoint;
+        float angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg - 90;
+        _enemyDriverTransform.Rotate(angle * _enemyDriverTransform.forward);
 
         _isLeaving = false;
     }

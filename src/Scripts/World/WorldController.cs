@@ -65,7 +65,7 @@ public class WorldController : MonoBehaviour
         GameController.Instance.SetScore(0, 0);
         PoolController.Instance.ReturnAllPooledObjects();
         _playerController.SetupPlayer();
-        SetUpDestinations();
+        SetupDestinations();
 
         _numberOfCustomersSpawned = 0;
         _usedSpawnPositionVector3List.Clear();
@@ -76,7 +76,7 @@ public class WorldController : MonoBehaviour
     {
         PoolController.Instance.ReturnAllPooledObjects();
         _playerController.PlayerContinue();
-        SetUpDestinations();
+        SetupDestinations();
 
         _numberOfCustomersSpawned = 0;
         _usedSpawnPositionVector3List.Clear();
@@ -92,7 +92,7 @@ public class WorldController : MonoBehaviour
         PoolController.Instance.ReturnAllPooledObjects();
     }
 
-    public void SetUpDestinations()
+    public void SetupDestinations()
     {
         for (int i = 0; i < _destinationBuildingList.Count; i++)
         {
@@ -189,7 +189,7 @@ public class WorldController : MonoBehaviour
         }
 
         Customer tempCustomer = spawnedCustomer.GetComponent<Customer>();
-        tempCustomer.SetupCustomer((Vector2)tempCustomerSpawnPosition, _destinationBuildingList[tempDestinationIndex].BuildingTypeName);
+        tempCustomer.SetupCustomer(tempCustomerSpawnPosition, _destinationBuildingList[tempDestinationIndex].BuildingTypeName);
 
         _numberOfCustomersSpawned += 1;
 

@@ -40,11 +40,11 @@ public class UIButtonAndroidNativeAnimation : MonoBehaviour, IPointerDownHandler
             return;
         }
 
-        Vector2 tempLocalPoint;
+        Vector2 localPoint;
 
-        RectTransformUtility.ScreenPointToLocalPointInRectangle(_button.GetComponent<RectTransform>(), eventData.position, null, out tempLocalPoint);
+        RectTransformUtility.ScreenPointToLocalPointInRectangle(_button.GetComponent<RectTransform>(), eventData.position, null, out localPoint);
 
-        _circleRectTransform.DOAnchorPos(tempLocalPoint, 0).SetUpdate(true);
+        _circleRectTransform.DOAnchorPos(localPoint, 0).SetUpdate(true);
         _circleRectTransform.DOScale(0.0f, 0.0f).SetUpdate(true);
 
         _circleImage.DOColor(new Color(_circleImage.color.r, _circleImage.color.g, _circleImage.color.b, 1.0f), 0).SetUpdate(true);
