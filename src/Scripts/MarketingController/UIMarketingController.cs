@@ -277,12 +277,12 @@ public class UIMarketingController : SerializedMonoBehaviour
 		if (_removeAdsType == RemoveAdsType.TopLeft)
 		{
 			_removeAdsRectTransform.DOAnchorPos(new Vector2(-85, 85), 0f).SetEase(Ease.OutBack);
-			_removeAdsRectTransform.DOAnchorPos(new Vector2(0, 0), 0.5f).SetEase(Ease.OutBack);
+			_removeAdsRectTransform.DOAnchorPos(Vector2.zero, 0.5f).SetEase(Ease.OutBack);
 		}
 		else if (_removeAdsType == RemoveAdsType.TopRight)
 		{
 			_removeAdsRectTransform.DOAnchorPos(new Vector2(85, 85), 0f).SetEase(Ease.OutBack);
-			_removeAdsRectTransform.DOAnchorPos(new Vector2(0, 0), 0.5f).SetEase(Ease.OutBack);
+			_removeAdsRectTransform.DOAnchorPos(Vector2.zero, 0.5f).SetEase(Ease.OutBack);
 		}
 
 		_uiRemoveAdsRectTransformPunchScaleAnimator.StartAnimation();

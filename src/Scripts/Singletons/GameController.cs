@@ -137,9 +137,7 @@ public class GameController : MonoBehaviour
 
         _shakingCamera = true;
 
-        Camera _camera = Camera.main;
-
-        _camera.DOShakePosition(duration, strength, vibrato, randomness, true).OnComplete(DoneShaking);
+        Camera.main.DOShakePosition(duration, strength, vibrato, randomness, true).OnComplete(DoneShaking);
     }
 
     public void RateGame()

@@ -41,22 +41,22 @@ public class UIAnimator : MonoBehaviour
         _uiRectTransform.localScale = Vector3Extension.one;
         if (_displayAnimation == DisplayAnimationType.TopToCenter) {
             _uiRectTransform.DOAnchorPos3D(new Vector2(0, 1000), 0).SetEase(_hideEase).SetUpdate(true);
-            _uiRectTransform.DOAnchorPos3D(new Vector2(0, 0), _displayDuration).SetEase(_displayEase).SetUpdate(true);
+            _uiRectTransform.DOAnchorPos3D(Vector2.zero, _displayDuration).SetEase(_displayEase).SetUpdate(true);
         } else if (_displayAnimation == DisplayAnimationType.RightToCenter) {
             _uiRectTransform.DOAnchorPos3D(new Vector2(1000, 0), 0).SetEase(_hideEase).SetUpdate(true);
-            _uiRectTransform.DOAnchorPos3D(new Vector2(0, 0), _displayDuration).SetEase(_displayEase).SetUpdate(true);
+            _uiRectTransform.DOAnchorPos3D(Vector2.zero, _displayDuration).SetEase(_displayEase).SetUpdate(true);
         } else if (_displayAnimation == DisplayAnimationType.BottomToCenter) {
             _uiRectTransform.DOAnchorPos3D(new Vector2(0, -1000), 0).SetEase(_hideEase).SetUpdate(true);
-            _uiRectTransform.DOAnchorPos3D(new Vector2(0, 0), _displayDuration).SetEase(_displayEase).SetUpdate(true);
+            _uiRectTransform.DOAnchorPos3D(Vector2.zero, _displayDuration).SetEase(_displayEase).SetUpdate(true);
         } else if (_displayAnimation == DisplayAnimationType.LeftToCenter) {
             _uiRectTransform.DOAnchorPos3D(new Vector2(-1000, 0), 0).SetEase(_hideEase).SetUpdate(true);
-            _uiRectTransform.DOAnchorPos3D(new Vector2(0, 0), _displayDuration).SetEase(_displayEase).SetUpdate(true);
+            _uiRectTransform.DOAnchorPos3D(Vector2.zero, _displayDuration).SetEase(_displayEase).SetUpdate(true);
         } else if (_displayAnimation == DisplayAnimationType.ScaleSmallToNormalAtCenter) {
-            _uiRectTransform.anchoredPosition3D = new Vector2(0, 0);
+            _uiRectTransform.anchoredPosition3D = Vector2.zero;
             _uiRectTransform.localScale = Vector3Extension.zero;
             _uiRectTransform.DOScale(Vector3Extension.one, _displayDuration).SetEase(_displayEase).SetUpdate(true);
         } else if (_displayAnimation == DisplayAnimationType.ScaleBigToNormalAtCenter) {
-            _uiRectTransform.anchoredPosition3D = new Vector2(0, 0);
+            _uiRectTransform.anchoredPosition3D = Vector2.zero;
             _uiRectTransform.localScale = new Vector3(2f, 2f, 1f);
             _uiRectTransform.DOScale(Vector3Extension.one, _displayDuration).SetEase(_displayEase).SetUpdate(true);
         }
@@ -81,7 +81,7 @@ public class UIAnimator : MonoBehaviour
         _backgroundRectTransform.SetParent(transform);
         _backgroundRectTransform.SetAsFirstSibling();
         _backgroundButton.interactable = true;
-        _backgroundRectTransform.anchoredPosition = new Vector2(0, 0);
+        _backgroundRectTransform.anchoredPosition = Vector2.zero;
         _backgroundImage.DOFade(0.8f, 0.1f).SetEase(Ease.Linear).SetUpdate(true);
     }
     public void HideBackgroundAnimation() {
@@ -102,7 +102,7 @@ public class UIAnimator : MonoBehaviour
     [Button("Display UI", ButtonSizes.Small)]
     public void DisplayUI() {
         _uiRectTransform = transform.GetChild(0).GetComponent<RectTransform>();
-        _uiRectTransform.anchoredPosition3D = new Vector2(0, 0);
+        _uiRectTransform.anchoredPosition3D = Vector2.zero;
     }
 
     [DisableInPlayMode]

@@ -102,7 +102,7 @@ public class UIGame : MonoBehaviour
     {
         if (MissionController.Instance.MissionCompleteDuringGameplay)
         {
-            MissionData missionData = AssetController.Instance.MissionAsset.MissionDictionary[(MissionController.MissionType)((int)MissionController.Instance.CurrentMissionType - 1)];
+            MissionData missionData = AssetController.Instance.MissionAsset.MissionDictionary[MissionController.Instance.CurrentMissionType - 1];
             _missionContentText.text = missionData.Content;
             _missionCurrentCounterText.text = string.Empty;
             _missionMaxCounterText.text = string.Empty;
@@ -130,7 +130,7 @@ public class UIGame : MonoBehaviour
         {
             _missionCompleteTextRectTransform.DOPunchScale(new Vector3(0.1f, 0.1f, 0.1f), 2.5f, 10, 0).SetRelative();
 
-            Sequence colorMissionCompleteText = DG.Tweening.DOTween.Sequence();
+            Sequence colorMissionCompleteText = DOTween.Sequence();
             colorMissionCompleteText.Append(_missionCompleteText.DOColor(new Color(82f / 255f, 240f / 255f, 89f / 255f), 0.01f));
             colorMissionCompleteText.AppendInterval(1f);
             colorMissionCompleteText.Append(_missionCompleteText.DOColor(Color.white, 1.5f));
@@ -141,7 +141,7 @@ public class UIGame : MonoBehaviour
         {
             _missionCurrentCounterText.GetComponent<RectTransform>().DOPunchAnchorPos(new Vector3(0, 0.1f, 0), 0.2f, 0, 0f, false).SetRelative(true);
 
-            Sequence colorMissionCurrentCounterText = DG.Tweening.DOTween.Sequence();
+            Sequence colorMissionCurrentCounterText = DOTween.Sequence();
             colorMissionCurrentCounterText.Append(_missionCurrentCounterText.DOColor(new Color(82f / 255f, 240f / 255f, 89f / 255f), 0.01f));
             colorMissionCurrentCounterText.AppendInterval(0.1f);
             colorMissionCurrentCounterText.Append(_missionCurrentCounterText.DOColor(Color.white, 0.4f));

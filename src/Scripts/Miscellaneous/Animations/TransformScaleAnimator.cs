@@ -22,7 +22,7 @@ public class TransformScaleAnimator : MonoBehaviour
     private Coroutine _animationCoroutine = null;
 
     [SerializeField]
-    private Vector2 _animationScale = new Vector2(1.0f, 1.0f);
+    private Vector2 _animationScale = Vector2.one;
 
     [SerializeField]
     private Ease _ease = Ease.OutSine;
@@ -100,7 +100,7 @@ public class TransformScaleAnimator : MonoBehaviour
         if (!_repeat)
         {
             transform.DOScale(new Vector3(_animationScale.x, _animationScale.y, _sourceScale.z), _duration).SetEase(_ease).SetUpdate(_animateOnPause);
-            transform.DOScale(new Vector3(_sourceScale.x, _sourceScale.y, _sourceScale.z), _duration).SetEase(_ease).SetDelay(_duration).SetUpdate(_animateOnPause);
+            transform.DOScale(_sourceScale, _duration).SetEase(_ease).SetDelay(_duration).SetUpdate(_animateOnPause);
 
             if (_animateOnPause)
             {
@@ -115,7 +115,7 @@ public class TransformScaleAnimator : MonoBehaviour
         while (_repeat)
         {
             transform.DOScale(new Vector3(_animationScale.x, _animationScale.y, _sourceScale.z), _duration).SetEase(_ease).SetUpdate(_animateOnPause);
-            transform.DOScale(new Vector3(_sourceScale.x, _sourceScale.y, _sourceScale.z), _duration).SetEase(_ease).SetDelay(_duration).SetUpdate(_animateOnPause);
+            transform.DOScale(_sourceScale, _duration).SetEase(_ease).SetDelay(_duration).SetUpdate(_animateOnPause);
 
             if (_animateOnPause)
             {

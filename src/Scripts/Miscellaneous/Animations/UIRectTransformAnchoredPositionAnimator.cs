@@ -24,7 +24,7 @@ public class UIRectTransformAnchoredPositionAnimator : MonoBehaviour
 	private Vector2 _sourcePosition;
 
 	[SerializeField]
-	private Vector2 _animationPosition = new Vector2(0, 0);
+	private Vector2 _animationPosition = Vector2.zero;
 
 	[SerializeField]
 	private bool _animateOnStart;
