@@ -1,4 +1,4 @@
-// The host's part of the player: runs the commands of JOBS.md on the built scene and prints what the screen shows.
+// The host's part of the player: runs the commands of the README on the built scene and prints what the screen shows.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
