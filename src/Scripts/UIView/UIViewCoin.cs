@@ -8,7 +8,7 @@ using UnityEngine.UI;
 #endregion
 
 /// <summary>
-///     UI View có nhiệm vụ quản lý giao diện người dùng cho coin.
+///     UI view that shows the player's coins.
 /// </summary>
 [DisallowMultipleComponent]
 public class UIViewCoin : MonoBehaviour
