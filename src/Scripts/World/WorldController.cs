@@ -46,13 +46,13 @@ public class WorldController : MonoBehaviour
 
         for (int i = 0; i < _destinationBuildingList.Count; i++)
         {
-            Transform tempBuildingTransform = _destinationBuildingList[i].transform;
+            Transform buildingTransform = _destinationBuildingList[i].transform;
 
-            for (int j = 0; j < tempBuildingTransform.childCount; j++)
+            for (int j = 0; j < buildingTransform.childCount; j++)
             {
-                if (tempBuildingTransform.GetChild(j).gameObject.tag == "DropOff")
+                if (buildingTransform.GetChild(j).gameObject.tag == "DropOff")
                 {
-                    _destinationBuildingPositionVector3List.Add(tempBuildingTransform.GetChild(j).gameObject.transform.position);
+                    _destinationBuildingPositionVector3List.Add(buildingTransform.GetChild(j).gameObject.transform.position);
                 }
             }
         }
@@ -172,48 +172,48 @@ public class WorldController : MonoBehaviour
         spawnedCustomer.SetActive(true);
         spawnedCustomer.transform.SetParent(_customerContainerTransform);
 
-        Vector3 tempCustomerSpawnPosition = _customerSpawnPointTransformList[Random.Range(0, _customerSpawnPointTransformList.Count)].position;
-        int tempUsedIndex = _usedSpawnPositionVector3List.IndexOf(tempCustomerSpawnPosition);
-        while (tempUsedIndex != -1)
+        Vector3 customerSpawnPosition = _customerSpawnPointTransformList[Random.Range(0, _customerSpawnPointTransformList.Count)].position;
+        int usedIndex = _usedSpawnPositionVector3List.IndexOf(customerSpawnPosition);
+        while (usedIndex != -1)
         {
-            tempCustomerSpawnPosition = _customerSpawnPointTransformList[Random.Range(0, _customerSpawnPointTransformList.Count)].position;
-            tempUsedIndex = _usedSpawnPositionVector3List.IndexOf(tempCustomerSpawnPosition);
+            customerSpawnPosition = _customerSpawnPointTransformList[Random.Range(0, _customerSpawnPointTransformList.Count)].position;
+            usedIndex = _usedSpawnPositionVector3List.IndexOf(customerSpawnPosition);
         }
 
-        int tempDestinationIndex = Random.Range(0, _destinationBuildingList.Count);
-        Vector3 tempDestinationPosition = _destinationBuildingPositionVector3List[tempDestinationIndex];
-        while (Vector2.Distance(tempCustomerSpawnPosition, tempDestinationPosition) < 10)
+        int destinationIndex = Random.Range(0, _destinationBuildingList.Count);
+        Vector3 destinationPosition = _destinationBuildingPositionVector3List[destinationIndex];
+        while (Vector2.Distance(customerSpawnPosition, destinationPosition) < 10)
         {
-            tempDestinationIndex = Random.Range(0, _destinationBuildingList.Count);
-            tempDestinationPosition = _destinationBuildingPositionVector3List[tempDestinationIndex];
+            destinationIndex = Random.Range(0, _destinationBuildingList.Count);
+            destinationPosition = _destinationBuildingPositionVector3List[destinationIndex];
         }
 
-        Customer tempCustomer = spawnedCustomer.GetComponent<Customer>();
-        tempCustomer.SetupCustomer(tempCustomerSpawnPosition, _destinationBuildingList[tempDestinationIndex].BuildingTypeName);
+        Customer customer = spawnedCustomer.GetComponent<Customer>();
+        customer.SetupCustomer(customerSpawnPosition, _destinationBuildingList[destinationIndex].BuildingTypeName);
 
         _numberOfCustomersSpawned += 1;
 
-        _usedSpawnPositionVector3List.Add(tempCustomerSpawnPosition);
+        _usedSpawnPositionVector3List.Add(customerSpawnPosition);
     }
 
     public void RemoveCustomerFromMap(Customer customer)
     {
-        int tempUsedIndex = _usedSpawnPositionVector3List.IndexOf(customer.transform.position);
-        if (tempUsedIndex < 0)
+        int usedIndex = _usedSpawnPositionVector3List.IndexOf(customer.transform.position);
+        if (usedIndex < 0)
         {
             return;
         }
 
         _numberOfCustomersSpawned -= 1;
-        _usedSpawnPositionVector3List.RemoveAt(tempUsedIndex);
+        _usedSpawnPositionVector3List.RemoveAt(usedIndex);
     }
 
     private IEnumerator GameAISpawner()
     {
         yield return new WaitForSeconds(0);
 
-        float tempNextSpawnDuration = 3.0f;
-        float tempNextSpawnDurationDelay = 0.0f;
+        float nextSpawnDuration = 3.0f;
+        float nextSpawnDurationDelay = 0.0f;
 
         while (_repeat)
         {
@@ -222,7 +222,7 @@ public class WorldController : MonoBehaviour
                 SpawnCustomer();
             }
 
-            yield return new WaitForSeconds(tempNextSpawnDuration + tempNextSpawnDurationDelay);
+            yield return new WaitForSeconds(nextSpawnDuration + nextSpawnDurationDelay);
         }
 
         StopGameAISpawner();

@@ -113,10 +113,10 @@ public class TransformPositionAnimator : MonoBehaviour
         {
             if (this._positionType == PositionType.FromCurrentPosition)
             {
-                Vector2 tempPosition = _sourcePosition;
-                tempPosition.x += _animationPosition.x;
-                tempPosition.y += _animationPosition.y;
-                transform.DOMove(tempPosition, _duration).SetEase(_ease).SetUpdate(_animateOnPause);
+                Vector2 positionOffsetFromCurrentPosition = _sourcePosition;
+                positionOffsetFromCurrentPosition.x += _animationPosition.x;
+                positionOffsetFromCurrentPosition.y += _animationPosition.y;
+                transform.DOMove(positionOffsetFromCurrentPosition, _duration).SetEase(_ease).SetUpdate(_animateOnPause);
                 transform.DOMove(_sourcePosition, _duration).SetEase(_ease).SetDelay(_duration).SetUpdate(_animateOnPause);
             }
             else if (this._positionType == PositionType.ToAnimationPosition)
@@ -139,10 +139,10 @@ public class TransformPositionAnimator : MonoBehaviour
         {
             if (this._positionType == PositionType.FromCurrentPosition)
             {
-                Vector2 tempPosition = _sourcePosition;
-                tempPosition.x += _animationPosition.x;
-                tempPosition.y += _animationPosition.y;
-                transform.DOMove(tempPosition, _duration).SetEase(_ease).SetUpdate(_animateOnPause);
+                Vector2 positionOffsetFromCurrentPosition = _sourcePosition;
+                positionOffsetFromCurrentPosition.x += _animationPosition.x;
+                positionOffsetFromCurrentPosition.y += _animationPosition.y;
+                transform.DOMove(positionOffsetFromCurrentPosition, _duration).SetEase(_ease).SetUpdate(_animateOnPause);
                 transform.DOMove(_sourcePosition, _duration).SetEase(_ease).SetDelay(_duration).SetUpdate(_animateOnPause);
             }
             else if (this._positionType == PositionType.ToAnimationPosition)
